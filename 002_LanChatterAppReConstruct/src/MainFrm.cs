@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Threading;
@@ -16,7 +17,7 @@ namespace LanChatterApp_ReConstruct_
     {
         public static int lanPort = 11010;
         public IPEndPoint iep;
-        public IPAddress broadIPAddress = IPAddress.Parse("255.255.255.255");// broadcast ip
+        public IPAddress broadIPAddress = IPAddress.Parse(ConfigurationManager.AppSettings["broadIPAddress"]);// broadcast ip, set in App.config
 
         #region local variable
         public string localIP;
@@ -82,7 +83,7 @@ namespace LanChatterApp_ReConstruct_
                     int emotionSequenceCount = i * 10 + j;
                     pic[i, j] = new PictureBox();
                     pic[i, j].Height = pic[i, j].Width = 24;
-                    pic[i, j].Image = Image.FromFile(@".\Face2\" + emotionSequenceCount + ".gif");
+                    pic[i, j].Image = Image.FromFile(Path.Combine("Face2", emotionSequenceCount + ".gif"));
                     pic[i, j].Top = i * 24;
                     pic[i, j].Left = j * 24;
                     pic[i, j].Tag = "#(" + emotionSequenceCount + ")#";
@@ -162,9 +163,9 @@ namespace LanChatterApp_ReConstruct_
                 switch (recvMessage.Flag)
                 {
                     case "0x00":
-                        SendInfoOnline(recvMessage.UserIp);
                         if (lstUsers.FindString($"{recvMessage.UserIp}---{recvMessage.UserName}") <= 0)
                         {
+                            SendInfoOnline(recvMessage.UserIp);//answer a newcomer only
                             lstUsers.Invoke(new Action(() =>
                             {
                                 lstUsers.Items.Add($"{recvMessage.UserIp}---{recvMessage.UserName}");//sign the input infomation into userlist
