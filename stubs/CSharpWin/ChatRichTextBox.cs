@@ -2,6 +2,7 @@
 // A RichTextBox plus the one member the project calls on top of it, AppendImage. Mono's RichTextBox
 // shows no picture put into its text, so each picture is a PictureBox child kept over a gap of
 // spaces at its place in the text.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -25,18 +26,18 @@ namespace CSharpWin
             images.Add(picture, index);
             AppendText("  ");
             int spaceWidth = GetPositionFromCharIndex(index + 1).X - GetPositionFromCharIndex(index).X;
-            AppendText(new string(' ', picture.Width / System.Math.Max(spaceWidth, 1)));
+            AppendText(new string(' ', picture.Width / Math.Max(spaceWidth, 1)));
             Controls.Add(picture);
             PlaceImages();
         }
 
-        protected override void OnVScroll(System.EventArgs e)
+        protected override void OnVScroll(EventArgs e)
         {
             base.OnVScroll(e);
             PlaceImages();
         }
 
-        protected override void OnResize(System.EventArgs e)
+        protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
             PlaceImages();
