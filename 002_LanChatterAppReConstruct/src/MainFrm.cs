@@ -191,7 +191,7 @@ namespace LanChatterApp_ReConstruct_
                     case "0x03":
                         if (lstUsers.FindString($"{recvMessage.UserIp}---{recvMessage.UserName}") > 0)
                         {
-                            MessageBox.Show($"{recvMessage.UserIp}---{recvMessage.UserName}");
+                            lstUsers.BeginInvoke(new Action(() => MessageBox.Show($"{recvMessage.UserIp}---{recvMessage.UserName}")));//shown on the window's thread, so listening goes on
 
                             lstUsers.Invoke(new Action(() =>
                             {
@@ -290,8 +290,10 @@ namespace LanChatterApp_ReConstruct_
                         if (!remoteip.Equals(localIP))
                         {
                             IPEndPoint iep = new IPEndPoint(IPAddress.Parse(remoteip), lanPort);
-                            UdpClient client = new UdpClient();
-                            client.Send(buffer, buffer.Length, iep);
+                            using (UdpClient client = new UdpClient())
+                            {
+                                client.Send(buffer, buffer.Length, iep);
+                            }
                         }
                     }
                 }
@@ -316,8 +318,10 @@ namespace LanChatterApp_ReConstruct_
                         if (!remoteip.Equals(localIP))
                         {
                             IPEndPoint iep = new IPEndPoint(IPAddress.Parse(remoteip), lanPort);
-                            UdpClient client = new UdpClient();
-                            client.Send(data, data.Length, iep);
+                            using (UdpClient client = new UdpClient())
+                            {
+                                client.Send(data, data.Length, iep);
+                            }
                         }
                     }
                 }
