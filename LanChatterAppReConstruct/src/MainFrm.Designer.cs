@@ -150,7 +150,7 @@ namespace LanChatterApp_ReConstruct_
             // 
             // picEmotion
             // 
-            this.picEmotion.Image = DaemonRes.Laugh;
+            this.picEmotion.Image = global::LanChatterApp_ReConstruct_.Properties.Resources.Laugh;
             this.picEmotion.Location = new System.Drawing.Point(18, 256);
             this.picEmotion.Name = "picEmotion";
             this.picEmotion.Size = new System.Drawing.Size(32, 32);
