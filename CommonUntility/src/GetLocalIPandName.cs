@@ -6,14 +6,12 @@ namespace CommonUntility
     {
         public static string getLocalIP()
         {
-            string hostName = "";
-            hostName = Dns.GetHostName();
+            string hostName = Dns.GetHostName();
             IPHostEntry ipEntry = Dns.GetHostEntry(hostName);
             IPAddress[] addr = ipEntry.AddressList;
             // If the loopback address is among the host's addresses it wins; otherwise the last
             // entry of the DNS list is taken, so the result follows the resolver's ordering.
-            IPAddress addrs = IPAddress.Parse("127.0.0.1");
-            if (addr.Contains(addrs))
+            if (addr.Contains(IPAddress.Loopback))
             {
                 return "127.0.0.1";
             }

@@ -42,20 +42,18 @@ namespace LanChatterApp_ReConstruct_
             //Text style
             if (1 == titleOrContentFlag)
             {
-                string leftTitleInfo = info;
                 if (1 == selfOrOthersFlag)
                 {
-                    rAllContent.AppendText(leftTitleInfo, Color.Green);
+                    rAllContent.AppendText(info, Color.Green);
                 }
                 else
                 {
-                    rAllContent.AppendText(leftTitleInfo, Color.Blue);
+                    rAllContent.AppendText(info, Color.Blue);
                 }
             }
             else if (2 == titleOrContentFlag)
             {
-                string rightContentInfo = info;
-                rAllContent.AppendText(rightContentInfo, Color.Black);
+                rAllContent.AppendText(info, Color.Black);
             }
         }
 
@@ -266,12 +264,12 @@ namespace LanChatterApp_ReConstruct_
             localIP = GetLocalIPandName.getLocalIP();
             localName = GetLocalIPandName.getLocalName();
 
-            MessageModel sendInfoOnline = new MessageModel();
-            sendInfoOnline.Flag = "0x03";
-            sendInfoOnline.UserIp = localIP;
-            sendInfoOnline.UserName = localName;
+            MessageModel sendInfoOffline = new MessageModel();
+            sendInfoOffline.Flag = "0x03";
+            sendInfoOffline.UserIp = localIP;
+            sendInfoOffline.UserName = localName;
 
-            byte[] data = Parse.ToByteArray(sendInfoOnline);
+            byte[] data = Parse.ToByteArray(sendInfoOffline);
             SendInfoByIEP.SendInfoToAll(listenClient, data, iep);
         }
         #endregion
